@@ -30,12 +30,12 @@ namespace ALVOVIA.HtmlToPDF.Settings
         [OptionFlag("-O")]
         public Orientation? Orientation { get; set; }
         /// <summary>
-        /// For booleans under a plain OptionFlag, the bare switch is emitted for any non-null
-        /// value, and the value itself is not read.
+        /// For booleans under a plain OptionFlag, the bare switch is emitted only for true.
         /// </summary>
         [OptionFlag("-g")]
         public bool? IsGrayScale { get; set; }
-        [OptionFlag("--no-pdf-compression")]
+        // True leaves the renderer's compression on (no switch), false turns it off
+        [BoolOptionFlag("", "--no-pdf-compression")]
         public bool? UseCompression { get; set; }
         [OptionFlag("--dpi")]
         public int? DPI { get; set; }
@@ -62,7 +62,7 @@ namespace ALVOVIA.HtmlToPDF.Settings
         [OptionFlag("--image-quality")]
         public int? ImageQuality { get; set; }
         // Read and write cookies from and to the supplied cookie jar file
-        [OptionFlag("-cookie-jar")]
+        [OptionFlag("--cookie-jar")]
         public string CookieJar { get; set; }
         // Paper size
         [OptionFlag("-s")]

@@ -387,8 +387,12 @@ namespace ALVOVIA.HtmlToPDF.Settings
                         // BoolOptionFlag picks TrueName or FalseName from the value, so Background
                         // = false gives --no-background.
                         var booleanVal = (bool)obj;
+                        // A plain OptionFlag is a bare switch, emitted only for true.
                         if (flag != null)
-                            builder.AppendFormat(CultureInfo.InvariantCulture, " {0}", flag.Name);
+                        {
+                            if (booleanVal)
+                                builder.AppendFormat(CultureInfo.InvariantCulture, " {0}", flag.Name);
+                        }
                         else
                         {
                             builder.AppendFormat(CultureInfo.InvariantCulture, " {0}", booleanVal ? boolFlag.TrueName : boolFlag.FalseName);
