@@ -56,8 +56,9 @@ namespace ALVOVIA.HtmlToPDF.Tests
                 Footer = new FooterSettings { Right = "Foot" }
             };
             byte[] pdf = Converter.Convert(document);
-            Assert.Contains("Hand built", Text(pdf));
-            Assert.DoesNotContain("scripted", Text(pdf));
+            string text = Text(pdf);
+            Assert.Contains("Hand built", text);
+            Assert.DoesNotContain("scripted", text);
             Assert.Contains("792 x 612 pts (letter)", Info(pdf));
         }
 
