@@ -316,7 +316,7 @@ namespace ALVOVIA.HtmlToPDF.Settings
                             {
                                 if (item.EndsWith("headfoot.js"))
                                 {
-                                    stream = assembly.GetManifestResourceStream(item);
+                                    using (stream = assembly.GetManifestResourceStream(item))
                                     using (var target = new MemoryStream())
                                     {
                                         stream.CopyTo(target);
