@@ -311,12 +311,11 @@ namespace ALVOVIA.HtmlToPDF.Settings
                         {
                             Assembly assembly = Assembly.GetExecutingAssembly();
                             string[] resourceNames = assembly.GetManifestResourceNames();
-                            Stream stream = null;
                             foreach (var item in resourceNames)
                             {
                                 if (item.EndsWith("headfoot.js"))
                                 {
-                                    using (stream = assembly.GetManifestResourceStream(item))
+                                    using (var stream = assembly.GetManifestResourceStream(item))
                                     using (var target = new MemoryStream())
                                     {
                                         stream.CopyTo(target);
