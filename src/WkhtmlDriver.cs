@@ -7,6 +7,7 @@
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.Text;
+using ALVOVIA.HtmlToPDF.Settings;
 
 namespace ALVOVIA.HtmlToPDF
 {
@@ -24,7 +25,7 @@ namespace ALVOVIA.HtmlToPDF
             string executable = RuntimeInformation.IsOSPlatform(OSPlatform.Windows) ? "wkhtmltopdf.exe" : "wkhtmltopdf";
             bool fromStandardInput = !string.IsNullOrEmpty(input.HtmlContent);
             string source = fromStandardInput ? "-"
-                : $"\"{(!string.IsNullOrEmpty(input.FilePath) ? input.FilePath : input.Uri)}\"";
+                : $"\"{PdfDocument.QuoteArgumentContent(!string.IsNullOrEmpty(input.FilePath) ? input.FilePath : input.Uri)}\"";
 
             var startInfo = new ProcessStartInfo
             {

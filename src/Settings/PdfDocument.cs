@@ -157,7 +157,7 @@ namespace ALVOVIA.HtmlToPDF.Settings
         /// example, a\"b becomes a\\\"b, and C:\dir\ becomes C:\dir\\ so the trailing backslash
         /// cannot escape the closing quote the caller adds.
         /// </summary>
-        private static string QuoteArgumentContent(string value)
+        internal static string QuoteArgumentContent(string value)
         {
             if (string.IsNullOrEmpty(value))
                 return value;
